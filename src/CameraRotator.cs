@@ -1,0 +1,80 @@
+using UnityEngine;
+
+public class CameraRotator : MonoBehaviour {
+  bool enable = false;
+  public float Speed = 0.5f;
+  public float Angle = 2f;
+  public float Treshold = 1f;
+  int mode = 0;
+
+  // Use this for initialization
+  void Start() {
+  }
+
+  // Update is called once per frame
+  void Update() {
+    // Stays idle until Rotate is called.
+    if (!enable) {
+      return;
+    }
+
+
+    Vector3 directionRot = new Vector3(0, 0, 1);
+    // Shake sequence: mode 1 tilts one way past Angle, mode 2 swings back past Angle, mode 3
+    // returns to level, mode 4 stops; euler angles stay within 0..360, so a negative tilt reads
+    // near 360.
+    switch (mode) {
+
+
+      case 1:
+        transform.RotateAroundLocal(directionRot, -Speed * Time.deltaTime);
+        Quaternion q= transform.rotation;
+        Vector3 v = q.eulerAngles; //; euler angels availible
+        if (v.x < 360 - Angle) {
+          mode = 2;
+        }
+        break;
+      case 2:
+        transform.RotateAroundLocal(directionRot, Speed * Time.deltaTime);
+        Quaternion q1 = transform.rotation;
+        Vector3 v1 = q1.eulerAngles; //; euler angels availible
+        if (v1.x < 180) {
+          Quaternion q2 = transform.rotation;
+          Vector3 v2 = q2.eulerAngles; //; euler angels availible
+          if (v2.x > Angle) {
+            mode = 3;
+          }
+        }
+        break;
+      case 3:
+        Quaternion q0 = transform.rotation;
+        Vector3 v0 = q0.eulerAngles; //; euler angels availible
+        if (v0.x > 0) {
+          if (transform.rotation.eulerAngles.x < 180) {
+            transform.RotateAroundLocal(directionRot, -Speed * Time.deltaTime);
+          } 
+          else {
+            mode = 4;
+          }
+
+        } else {
+          mode = 4;
+        }
+
+        break;
+      case 4:
+        enable = false;
+        break;
+    }
+  }
+
+  /// <summary>
+  /// Restarts from mode 1 even mid-shake and vibrates the device each call.
+  /// </summary>
+  public void Rotate() {
+    enable = true;
+    mode = 1;
+    iPhoneUtils.Vibrate();
+  }
+
+}
