@@ -30,7 +30,7 @@ public class CameraRotator : MonoBehaviour {
         transform.RotateAroundLocal(directionRot, -Speed * Time.deltaTime);
         Quaternion q= transform.rotation;
         Vector3 v = q.eulerAngles; //; euler angels availible
-        if (v.x < 360 - Angle) {
+        if (v.z < 360 - Angle) {
           mode = 2;
         }
         break;
@@ -38,10 +38,10 @@ public class CameraRotator : MonoBehaviour {
         transform.RotateAroundLocal(directionRot, Speed * Time.deltaTime);
         Quaternion q1 = transform.rotation;
         Vector3 v1 = q1.eulerAngles; //; euler angels availible
-        if (v1.x < 180) {
+        if (v1.z < 180) {
           Quaternion q2 = transform.rotation;
           Vector3 v2 = q2.eulerAngles; //; euler angels availible
-          if (v2.x > Angle) {
+          if (v2.z > Angle) {
             mode = 3;
           }
         }
@@ -49,8 +49,8 @@ public class CameraRotator : MonoBehaviour {
       case 3:
         Quaternion q0 = transform.rotation;
         Vector3 v0 = q0.eulerAngles; //; euler angels availible
-        if (v0.x > 0) {
-          if (transform.rotation.eulerAngles.x < 180) {
+        if (v0.z > 0) {
+          if (transform.rotation.eulerAngles.z < 180) {
             transform.RotateAroundLocal(directionRot, -Speed * Time.deltaTime);
           } 
           else {
