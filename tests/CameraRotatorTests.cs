@@ -2,6 +2,13 @@ using UnityEngine;
 using Xunit;
 
 public class CameraRotatorTests {
+  static Scene PitchedCamera() {
+    Scene scene = new Scene();
+    scene.Begin();
+    scene.cameraRotator.transform.eulerAngles = new Vector3(10, 0, 0);
+    return scene;
+  }
+
   // The roll in [-180, 180).
   static float Roll(Transform camera) {
     return Mathf.Repeat(camera.eulerAngles.z + 180, 360) - 180;
@@ -9,10 +16,8 @@ public class CameraRotatorTests {
 
   [Fact]
   public void ShakeRollsPastAngleBothWaysThenStopsLevelKeepingThePitch() {
-    Scene scene = new Scene();
-    scene.Begin();
+    Scene scene = PitchedCamera();
     Transform camera = scene.cameraRotator.transform;
-    camera.eulerAngles = new Vector3(10, 0, 0);
     int vibrations = iPhoneUtils.vibrateCount;
 
     scene.cameraRotator.Rotate();
@@ -31,5 +36,15 @@ public class CameraRotatorTests {
     Assert.True(Mathf.Abs(Roll(camera)) < 1);
     Assert.Equal(10, camera.eulerAngles.x, 2);
     Assert.Equal(stopped, camera.rotation);
+  }
+
+  [Fact]
+  public void WithoutRotateItDoesNothing() {
+    Scene scene = PitchedCamera();
+    Quaternion still = scene.cameraRotator.transform.rotation;
+    int vibrations = iPhoneUtils.vibrateCount;
+    TestHost.Run(scene, 1);
+    Assert.Equal(still, scene.cameraRotator.transform.rotation);
+    Assert.Equal(vibrations, iPhoneUtils.vibrateCount);
   }
 }
