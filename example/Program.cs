@@ -97,6 +97,7 @@ public class Scene {
     hud = text.AddComponent<GUIText>();
     hud.text = "Level 1";
     hud.fontSize = 32;
+    text.AddComponent<BackTextMaker>();
     GameObject shadow = new GameObject("HUD shadow");
     shadow.AddComponent<GUIText>();
     shadow.transform.parent = text.transform;
@@ -105,7 +106,6 @@ public class Scene {
     partBody.transform.position = new Vector3(0, 0, 40);
     partBody.AddComponent<Rigidbody>().useGravity = false;
     part = partBody.AddComponent<BuildingPart>();
-    text.AddComponent<BackTextMaker>();
   }
 
   GameObject Add(string name) {
