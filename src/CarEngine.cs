@@ -308,7 +308,7 @@ public class CarEngine : MonoBehaviour {
       if (c.GetGroundHit(out hit)) {
         // Grounded: the graphic sits one radius above the contact point along the collider's up
         // axis.
-        w.WheelGraphic.localPosition = c.transform.up * (c.radius + (c.transform.InverseTransformPoint(hit.point).y));
+        w.WheelGraphic.localPosition = Vector3.up * (c.radius + (c.transform.InverseTransformPoint(hit.point).y));
         w.WheelVelo = rbody.GetPointVelocity(hit.point);
         w.GroundSpeed = w.WheelGraphic.InverseTransformDirection(w.WheelVelo);
       }
@@ -371,12 +371,15 @@ public class CarEngine : MonoBehaviour {
     // Чтобы машина не уходила в бесконечное пике на крутых поворотах
     if (initialDragMultiplierX > dragMultiplier.x) {
       // Делим колеса на относительную скорость по модулю/скорость?)
-      relDrag.x /= (relativeVelocity.magnitude / (topSpeed / (1 + (2 * handbrakeXDragFactor))));
+      // At rest there is no sideways drag to divide, and zero over zero would give NaN.
+      if (relativeVelocity.magnitude > 0) {
+        relDrag.x /= (relativeVelocity.magnitude / (topSpeed / (1 + (2 * handbrakeXDragFactor))));
+      }
       // This branch runs while sideways drag is below 6, during the handbrake and its recovery;
       // forward drag is multiplied by 1 to 2 depending on how closely motion follows the nose.
       relDrag.z *= (1 + Mathf.Abs(Vector3.Dot(rbody.velocity.normalized, tform.forward)));
       // Добавляем к дрэгу инертность относительного вектора (1, 1, 1) * clamp [0, 1]
-      relDrag += rbody.velocity * Mathf.Clamp01(rbody.velocity.magnitude / topSpeed);
+      relDrag += relativeVelocity * Mathf.Clamp01(rbody.velocity.magnitude / topSpeed);
     }
     else {
       // Sideways drag grows as speed drops below topSpeed.
@@ -549,8 +552,9 @@ public class CarEngine : MonoBehaviour {
         // Машина начинает дрифтовать
         handbrakeDirection = (Mathf.Clamp(rbody.angularVelocity.y * 5, -1, 1) * Mathf.Sign(relativeVelocity.z));
         // Drift turns about the midpoint of the first two front wheels, so at least two are
-        // required; the turn rate peaks at topSpeed / 2 and vanishes at topSpeed.
-        tform.RotateAround(tform.TransformPoint((frontWheels[0].localPosition + frontWheels[1].localPosition) * 0.5f),
+        // required; the turn rate peaks at topSpeed / 2 and vanishes at topSpeed. Their world
+        // positions are taken, as Start has parented each wheel mesh under its tire.
+        tform.RotateAround((frontWheels[0].position + frontWheels[1].position) * 0.5f,
                            tform.up,
                            (rbody.velocity.magnitude) * Mathf.Clamp01(1 - (rbody.velocity.magnitude / topSpeed)) * handbrakeDirection * Time.deltaTime * 5);
       }

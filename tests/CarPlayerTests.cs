@@ -79,6 +79,34 @@ public class CarPlayerTests {
     Assert.Equal(0, scene.car.transform.eulerAngles.y);
   }
 
+  static Scene HoldHandbrake(float heading, float speed) {
+    Scene scene = Drive(0, 0, false, 0);
+    typeof(CarEngine).GetField("handbrake", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(scene.car, true);
+    scene.car.transform.eulerAngles = new Vector3(0, heading, 0);
+    scene.car.rigidbody.velocity = scene.car.transform.forward * speed;
+    return scene;
+  }
+
+  [Theory]
+  [InlineData(0, 0)]
+  [InlineData(90, 20)]
+  public void HandbrakeDragStaysAlongTheNoseAtRestOrFacingAnyWay(float heading, float speed) {
+    Scene scene = HoldHandbrake(heading, speed);
+    TestHost.Run(scene, 1);
+    Assert.Equal(0, scene.car.transform.InverseTransformDirection(scene.car.rigidbody.velocity).x, 3);
+  }
+
+  [Fact]
+  public void HandbrakeDriftTurnsAboutTheFrontWheelsMidpoint() {
+    Scene scene = HoldHandbrake(0, 10);
+    scene.car.rigidbody.angularVelocity = Vector3.up;
+    Transform[] front = scene.car.frontWheels;
+    Vector3 midpoint = (front[0].position + front[1].position) * 0.5f;
+    scene.car.FixedUpdate();
+    Assert.True(scene.car.transform.eulerAngles.y > 0.5f);
+    Assert.Equal(0, (midpoint - (front[0].position + front[1].position) * 0.5f).magnitude, 4);
+  }
+
   [Fact]
   public void StartBuildsOneSprungColliderPerWheelSizedByItsRenderer() {
     Scene scene = Drive(0, 0, false, 0);
