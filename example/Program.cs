@@ -89,7 +89,7 @@ public class Scene {
     GameObject track = Add("Track");
     track.transform.parent = dozerBody.transform;
     track.AddComponent<Renderer>().materials = new[] { new Material() };
-    dozer.to = track.AddComponent<TexutreOffsetter>();
+    dozer.to = track.AddComponent<TextureOffsetter>();
 
     cameraRotator = Add("Main Camera").AddComponent<CameraRotator>();
 

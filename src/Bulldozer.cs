@@ -9,7 +9,7 @@ public class Bulldozer : MonoBehaviour {
   public float accel;
   public float brake;
   public float mobility;
-  public TexutreOffsetter to;
+  public TextureOffsetter to;
   public WheelCollider[] wCols;
   public Transform Gyra;
 

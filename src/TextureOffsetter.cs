@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public class TexutreOffsetter : MonoBehaviour {
+public class TextureOffsetter : MonoBehaviour {
   // Устанавливаем смещение текстуры
   public string materialName;
   public float textureOffset;
