@@ -19,7 +19,7 @@ public class CameraRotator : MonoBehaviour {
     }
 
 
-    Vector3 directionRot = new Vector3(0, 0, 1);
+    Vector3 directionRot = Vector3.forward;
     // Shake sequence: mode 1 tilts one way past Angle, mode 2 swings back past Angle, mode 3
     // returns to level, mode 4 stops; euler angles stay within 0..360, so a negative tilt reads
     // near 360.
@@ -28,28 +28,20 @@ public class CameraRotator : MonoBehaviour {
 
       case 1:
         transform.RotateAroundLocal(directionRot, -Speed * Time.deltaTime);
-        Quaternion q= transform.rotation;
-        Vector3 v = q.eulerAngles; //; euler angels availible
-        if (v.z < 360 - Angle) {
+        if (transform.rotation.eulerAngles.z < 360 - Angle) {
           mode = 2;
         }
         break;
       case 2:
         transform.RotateAroundLocal(directionRot, Speed * Time.deltaTime);
-        Quaternion q1 = transform.rotation;
-        Vector3 v1 = q1.eulerAngles; //; euler angels availible
-        if (v1.z < 180) {
-          Quaternion q2 = transform.rotation;
-          Vector3 v2 = q2.eulerAngles; //; euler angels availible
-          if (v2.z > Angle) {
+        if (transform.rotation.eulerAngles.z < 180) {
+          if (transform.rotation.eulerAngles.z > Angle) {
             mode = 3;
           }
         }
         break;
       case 3:
-        Quaternion q0 = transform.rotation;
-        Vector3 v0 = q0.eulerAngles; //; euler angels availible
-        if (v0.z > 0) {
+        if (transform.rotation.eulerAngles.z > 0) {
           if (transform.rotation.eulerAngles.z < 180) {
             transform.RotateAroundLocal(directionRot, -Speed * Time.deltaTime);
           } 
