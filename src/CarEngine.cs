@@ -237,9 +237,9 @@ public class CarEngine : MonoBehaviour {
     float gearFactor = 0.2f;
     for (int i = 0; i <= numberOfGears; i++) {
       if (i > 1) {
-        gearSpeeds[i] = (topSpeed) * gearFactor + gearSpeeds[i - 1];  // in m/s
+        gearSpeeds[i] = topSpeed * gearFactor + gearSpeeds[i - 1];  // in m/s
       } else {
-        gearSpeeds[i] = (topSpeed) * gearFactor;
+        gearSpeeds[i] = topSpeed * gearFactor;
       }
 
     }
@@ -264,9 +264,8 @@ public class CarEngine : MonoBehaviour {
   }
 
   private void CarIsFlipped() {
-    Vector3 flp = tform.localEulerAngles;
     // Make sure the car is actually upside down, just not drifting
-    if (flp.z > 080 && tform.localEulerAngles.z < 280) {
+    if (tform.localEulerAngles.z > 80 && tform.localEulerAngles.z < 280) {
       resetTimer += Time.deltaTime;
     } else {
       resetTimer = 0;
@@ -284,7 +283,6 @@ public class CarEngine : MonoBehaviour {
     tform.rotation = Quaternion.Euler(0, tform.eulerAngles.y, tform.eulerAngles.z);
     tform.position += Vector3.up;
     rbody.velocity = Vector3.zero;
-    rbody.angularVelocity = Vector3.zero;
     rbody.angularVelocity = Vector3.zero;
     resetTimer = 0;
     // Engine power is zeroed so the righted car does not shoot off.
@@ -437,7 +435,7 @@ public class CarEngine : MonoBehaviour {
     float gearPower = EngineForceMax * currentGear / numberOfGears;
     // Lower gears ramp faster: with 5 gears, gear 0 gives 2.5, cut to 2, and gear 1 and above give
     // 1.
-    int power = (int)Mathf.Clamp((float)numberOfGears / (float)(currentGear + 2f), 1, 3);
+    int power = (int)Mathf.Clamp(numberOfGears / (currentGear + 2f), 1, 3);
     // try to increase engine force , reduce when not neccesary
     if (handbrake) {
       // Power only builds under the handbrake in gears 0 and 1.
@@ -538,9 +536,9 @@ public class CarEngine : MonoBehaviour {
     if (canSteer) {
       if (steer != 0) {
 
-        // r is 3 / cos(30 * steer): 3 when straight, about 3.46 at full lock; the yaw rate is
-        // capped at 1 + mobility / 5 rad/s.
-        float r = 3 / Mathf.Sin((90 - (steer * 30)) * Mathf.Deg2Rad);
+        // r is 3 / cos(maximumTurn * steer): 3 when straight, about 3.46 at full lock; the yaw rate
+        // is capped at 1 + mobility / 5 rad/s.
+        float r = 3 / Mathf.Sin((90 - (steer * maximumTurn)) * Mathf.Deg2Rad);
         float V = Mathf.Clamp((relativeVelocity.z / r), -1 - mobility / 5, 1 + mobility / 5);
         tform.RotateAround(tform.position + (tform.right * r * steer), tform.up, V * Mathf.Rad2Deg * Time.deltaTime * steer);
       }
@@ -556,7 +554,7 @@ public class CarEngine : MonoBehaviour {
         // positions are taken, as Start has parented each wheel mesh under its tire.
         tform.RotateAround((frontWheels[0].position + frontWheels[1].position) * 0.5f,
                            tform.up,
-                           (rbody.velocity.magnitude) * Mathf.Clamp01(1 - (rbody.velocity.magnitude / topSpeed)) * handbrakeDirection * Time.deltaTime * 5);
+                           rbody.velocity.magnitude * Mathf.Clamp01(1 - (rbody.velocity.magnitude / topSpeed)) * handbrakeDirection * Time.deltaTime * 5);
       }
     }
   }
