@@ -91,6 +91,6 @@ public class Bulldozer : MonoBehaviour {
   /// Mathf.Sign returns 1 for zero, so zero counts as positive here.
   /// </summary>
   bool HaveTheSameSign(float first, float second) {
-    return ((Mathf.Sign(first) != Mathf.Sign(second)) ? false : true);
+    return Mathf.Sign(first) == Mathf.Sign(second);
   }
 }

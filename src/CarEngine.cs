@@ -640,7 +640,7 @@ public class CarEngine : MonoBehaviour {
   /// Mathf.Sign returns 1 for zero, so zero counts as positive.
   /// </summary>
   bool HaveTheSameSign(float first, float second) {
-    return ((Mathf.Sign(first) != Mathf.Sign(second)) ? false : true);
+    return Mathf.Sign(first) == Mathf.Sign(second);
   }
 
   private float EvaluateSpeedToTurn(float speed) {
