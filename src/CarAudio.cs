@@ -11,12 +11,12 @@ public class CarAudio : MonoBehaviour {
   public AudioClip jumpStart;
   public AudioClip jumpEnd;
 
-  private bool enabled;
+  private bool soundEnabled;
 
   // Use this for initialization
   void Start() {
     aSource = audio;
-    enabled = SoundPlayer.Enabled;
+    soundEnabled = SoundPlayer.Enabled;
   }
 
   // Update is called once per frame

@@ -78,10 +78,10 @@ public class CarEngine : MonoBehaviour {
   protected Rigidbody rbody;
   protected Transform tform;
   private bool gameIsFinish;
-  private Vector3 rbodyVelocity;
+  private Vector3 lastRelativeVelocity;
   protected Vector3 relativeVelocity;
 
-  private int wheelCount;
+  private int wheelIndex;
   private float handbrakeDirection;
 
   // Use this for initialization
@@ -99,7 +99,7 @@ public class CarEngine : MonoBehaviour {
     SetupGears();
     initialDragMultiplierX = dragMultiplier.x;
     // Seeds the previous-step speed used by the sudden-stop check in CalculateEnginePower.
-    rbodyVelocity = rbody.velocity;
+    lastRelativeVelocity = rbody.velocity;
   }
 
   public virtual void Update() {
@@ -295,10 +295,10 @@ public class CarEngine : MonoBehaviour {
 
   private void UpdateWheelGraphics(Vector3 relativeVelocity) {
     // Starts at -1 so the first wheel gets index 0.
-    wheelCount = -1;
+    wheelIndex = -1;
 
     foreach (Wheel w in wheels) {
-      wheelCount++;
+      wheelIndex++;
       WheelCollider c = w.Collider;
       WheelHit hit = new WheelHit();
 
@@ -404,21 +404,21 @@ public class CarEngine : MonoBehaviour {
   /// friction / 6 is integer division, so friction 100 floors at 16.
   /// </summary>
   private void UpdateFriction(Vector3 relativeVelocity) {
-    float sqrtX = Mathf.Abs(relativeVelocity.x);
-    float signZ = 0;
+    float lateralSlip = Mathf.Abs(relativeVelocity.x);
+    float opposingSpeedSqr = 0;
     // Mathf.Sign(0) is 1, so zero boost counts as forward.
     if (!HaveTheSameSign(relativeVelocity.z, boost)) {
-      signZ = relativeVelocity.z * relativeVelocity.z;
+      opposingSpeedSqr = relativeVelocity.z * relativeVelocity.z;
     }
     //ограничение коэффициента трения
-    wfc.extremumValue = Mathf.Clamp(friction - (sqrtX + signZ) * 10, friction / 6, friction);
-    wfc.asymptoteValue = Mathf.Clamp(friction - (sqrtX + signZ) * 20, friction / 6, friction);
+    wfc.extremumValue = Mathf.Clamp(friction - (lateralSlip + opposingSpeedSqr) * 10, friction / 6, friction);
+    wfc.asymptoteValue = Mathf.Clamp(friction - (lateralSlip + opposingSpeedSqr) * 20, friction / 6, friction);
 
-    float b = 0;
+    float brakeTorque = 0;
     // проверяем застраховали ли мы по скорости
     if (boost == 0 && Mathf.Abs(relativeVelocity.z) < 10) {
       // Coasting brake: 500 at rest, falling by 50 per unit of speed to zero at 10.
-      b = 500 - 50 * Mathf.Abs(relativeVelocity.z);   // arbitrary magic formula
+      brakeTorque = 500 - 50 * Mathf.Abs(relativeVelocity.z);   // arbitrary magic formula
     }
 
     foreach (Wheel w in wheels) {
@@ -426,7 +426,7 @@ public class CarEngine : MonoBehaviour {
       w.Collider.forwardFriction = wfc;
       // Brake torque is rewritten every step, so it is zero whenever there is throttle or speed is
       // 10 or more.
-      w.Collider.brakeTorque = b;
+      w.Collider.brakeTorque = brakeTorque;
     }
   }
 
@@ -470,11 +470,11 @@ public class CarEngine : MonoBehaviour {
 
     // If the previous step's forward speed was over 1 and has more than halved since, as with 10
     // dropping to 4, power is cut.
-    if (Mathf.Abs(rbodyVelocity.z) > 1 && Mathf.Abs(rbodyVelocity.z * 0.5f) > Mathf.Abs(relativeVelocity.z)) {    // sudden break
+    if (Mathf.Abs(lastRelativeVelocity.z) > 1 && Mathf.Abs(lastRelativeVelocity.z * 0.5f) > Mathf.Abs(relativeVelocity.z)) {    // sudden break
       currentEnginePower = 0;
     }
     // Only updated while a drive wheel is grounded.
-    rbodyVelocity = relativeVelocity;
+    lastRelativeVelocity = relativeVelocity;
   }
 
   private void CalculateState() {
@@ -539,8 +539,8 @@ public class CarEngine : MonoBehaviour {
         // r is 3 / cos(maximumTurn * steer): 3 when straight, about 3.46 at full lock; the yaw rate
         // is capped at 1 + mobility / 5 rad/s.
         float r = 3 / Mathf.Sin((90 - (steer * maximumTurn)) * Mathf.Deg2Rad);
-        float V = Mathf.Clamp((relativeVelocity.z / r), -1 - mobility / 5, 1 + mobility / 5);
-        tform.RotateAround(tform.position + (tform.right * r * steer), tform.up, V * Mathf.Rad2Deg * Time.deltaTime * steer);
+        float yawRate = Mathf.Clamp((relativeVelocity.z / r), -1 - mobility / 5, 1 + mobility / 5);
+        tform.RotateAround(tform.position + (tform.right * r * steer), tform.up, yawRate * Mathf.Rad2Deg * Time.deltaTime * steer);
       }
 
       // Снижаем угловую скорость
@@ -611,14 +611,14 @@ public class CarEngine : MonoBehaviour {
 
     // Fits speed as a parabola in power through three rows, then solves it for power at the
     // requested speed.
-    float[] fz = GetParabolaMultipliers(VALUES[i - 1].EnginePower, VALUES[i - 1].Speed,
-                                        VALUES[i].EnginePower, VALUES[i].Speed,
-                                        VALUES[i + 1].EnginePower, VALUES[i + 1].Speed);
+    float[] parabola = GetParabolaMultipliers(VALUES[i - 1].EnginePower, VALUES[i - 1].Speed,
+                                              VALUES[i].EnginePower, VALUES[i].Speed,
+                                              VALUES[i + 1].EnginePower, VALUES[i + 1].Speed);
 
-    float c = fz[2] - Speed;
-    float D = Mathf.Sqrt((fz[1] * fz[1]) - 4 * fz[0] * c);
+    float c = parabola[2] - Speed;
+    float D = Mathf.Sqrt((parabola[1] * parabola[1]) - 4 * parabola[0] * c);
     // Takes the root on the near side of the vertex; speed 50 lands exactly on the row for 2500.
-    float r2 = ((D - fz[1]) / (2 * fz[0]));
+    float r2 = (D - parabola[1]) / (2 * parabola[0]);
 
     return Mathf.RoundToInt(r2);
   }
